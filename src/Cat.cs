@@ -78,7 +78,7 @@ an object with a sprite!*/
       float catAngle = Mathf.Rad2Deg * Mathf.Atan2(direction.y, direction.x);
       // Gives the angle between bear and tree directions, from 0 to 180. The widest one wins, so
       // the cat jumps away from the bear. LinkedTrees must not be empty.
-      var delta = Mathf.Abs((bearAngle - catAngle + 180) % 360 - 180);
+      var delta = Mathf.Abs(((bearAngle - catAngle + 180) % 360 + 360) % 360 - 180);
       if (delta > bigAngle)
       {
         bigIndex = i;

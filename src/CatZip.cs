@@ -131,7 +131,7 @@ public class CatZip : MonoBehaviour {
                 float targetAngle = Mathf.Rad2Deg * Mathf.Atan2(target.y, target.x);
                 // Wraps the angle difference into a 0..180 range, e.g. 170 and -170 give 20, not
                 // 340.
-                float diff = Mathf.Abs((startAngle - targetAngle + 180) % 360 - 180);
+                float diff = Mathf.Abs(((startAngle - targetAngle + 180) % 360 + 360) % 360 - 180);
 
 
                 if (diff > maxSep)

@@ -46,7 +46,7 @@ public class IDesire : MonoBehaviour {
 
 	// Use this for initialization
 	void Awake () {
-        if (iAmWiz)
+        if (IAmWizard)
         {
             wiz = this;
             r = GetComponent<Rigidbody2D>();
@@ -251,7 +251,7 @@ public class IDesire : MonoBehaviour {
 
     void FixedUpdate()
     {
-        if (iAmWiz)
+        if (IAmWizard)
         {
             r.velocity *= 0.89f;
             AnimateSprite();
