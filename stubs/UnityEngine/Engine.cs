@@ -69,7 +69,7 @@ namespace UnityEngine
             foreach (Invocation i in invokes.ToArray())
             {
                 if (i.b.destroyed) invokes.Remove(i);
-                else if (i.due <= Time.time + 1e-4 && invokes.Contains(i))
+                else if (Due(i.due) && invokes.Contains(i))
                 {
                     if (i.rate > 0) i.due += i.rate;
                     else invokes.Remove(i);
@@ -79,7 +79,7 @@ namespace UnityEngine
             foreach (Routine r in routines.ToArray())
             {
                 if (r.b.destroyed) routines.Remove(r);
-                else if (r.due <= Time.time + 1e-4)
+                else if (Due(r.due))
                 {
                     routines.Remove(r);
                     Resume(r);
@@ -87,7 +87,7 @@ namespace UnityEngine
             }
             foreach (KeyValuePair<Object, double> d in destroys.ToArray())
             {
-                if (d.Value <= Time.time + 1e-4)
+                if (Due(d.Value))
                 {
                     destroys.Remove(d);
                     Kill(d.Key);
@@ -118,16 +118,19 @@ namespace UnityEngine
         {
             foreach (GameObject g in objects.ToArray())
             {
-                if (!all && !g.inScene) continue;
-                g.destroyed = true;
-                foreach (Component c in g.components) c.destroyed = true;
-                objects.Remove(g);
+                if (all || g.inScene) Kill(g);
             }
             invokes.Clear();
             routines.Clear();
             destroys.Clear();
             contacts.Clear();
             loading = null;
+        }
+
+        // Due by this step's time, give or take the float rounding of Time.time.
+        static bool Due(double at)
+        {
+            return at <= Time.time + 1e-4;
         }
 
         static void Each(string message)
