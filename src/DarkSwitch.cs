@@ -2,7 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Registers every instance in a shared static list that persists for the session.
+/// Registers every instance in a shared static list that persists for the session; a destroyed
+/// one leaves it.
 /// </summary>
 public class DarkSwitch : MonoBehaviour {
 
@@ -15,5 +16,10 @@ public class DarkSwitch : MonoBehaviour {
             darks = new List<DarkSwitch>();
         }
         darks.Add(this);
+    }
+
+    void OnDestroy()
+    {
+        darks.Remove(this);
     }
 }

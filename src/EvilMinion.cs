@@ -35,6 +35,11 @@ public class EvilMinion : MonoBehaviour {
          evilMinions.Add(this);
          deadAlready = false;
     }
+
+    void OnDestroy()
+    {
+        evilMinions.Remove(this);
+    }
 	
     public void Die()
     {

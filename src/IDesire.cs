@@ -246,6 +246,7 @@ public class IDesire : MonoBehaviour {
         float angle = 18 * Mathf.Sin(walkCounter * Mathf.PI * 1.2f);
 
         Quaternion quat = Quaternion.Euler(0, 0, angle);
+        transform.rotation = quat;
 
     }
 

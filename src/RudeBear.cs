@@ -77,7 +77,7 @@ public class RudeBear : MonoBehaviour
         rudeYo = !rudeYo;
         foreach (DarkSwitch d in DarkSwitch.darks)
         {
-            if (d != null) d.SendMessage(rudeYo ? "darkOn" : "darkOff");
+            d.SendMessage(rudeYo ? "darkOn" : "darkOff");
         }
         SatanSpot.sat.Burn();
         // Clip 0 is the light world's music, 1 the dark world's.

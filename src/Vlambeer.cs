@@ -13,7 +13,7 @@ public class Vlambeer : MonoBehaviour {
 	public static void Screenshake(Vector3 position, float magnitude)
 	{
 		//screen shake
-		Vector2 shake = (position - Camera.main.transform.position).normalized;
+		Vector2 shake = ((Vector2)(position - Camera.main.transform.position)).normalized;
 		float distance = (position - Camera.main.transform.position).magnitude;
         // Both angles are wrapped to -180..180 before adding, and the tilt is kept within ±6
         // degrees, leaning away from the shake source.

@@ -162,7 +162,12 @@ namespace UnityEngine
             o.destroyed = true;
             if (o is Component c) c.go.components.Remove(c);
             if (!(o is GameObject g)) return;
-            foreach (Component k in g.components) k.destroyed = true;
+            foreach (Component k in g.components)
+            {
+                // A woken behaviour hears OnDestroy, as in the engine.
+                if (k is MonoBehaviour b && b.awoken) Call(b, "OnDestroy");
+                k.destroyed = true;
+            }
             foreach (Transform child in g.transform.children.ToArray()) Kill(child.gameObject);
             g.transform.parent = null;
             objects.Remove(g);
