@@ -76,7 +76,7 @@ public class CatZip : MonoBehaviour {
             catThing.GetComponent<Animator>().enabled = false;
             catThing.GetComponent<SpriteRenderer>().sortingOrder = -4001;
             catThing.GetComponent<SpriteRenderer>().sprite = deadSprite;
-            thisCatHead = Instantiate(catHead, transform.position + new Vector3(0, 3), Quaternion.identity) as GameObject;
+            thisCatHead = Instantiate(catHead, transform.position + new Vector3(0, 3), Quaternion.identity);
             
             headLand = catThing.transform.position + new Vector3(3, -6);
         }

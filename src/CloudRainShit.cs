@@ -19,10 +19,8 @@ public class CloudRainShit : MonoBehaviour {
     public GameObject rain2;
 
 	void darkOff () {
-        bool off = !true;
-
-        GetComponent<SpriteRenderer>().enabled = !off;
-        allowedToRain = !off;
+        GetComponent<SpriteRenderer>().enabled = true;
+        allowedToRain = true;
 
         // After leaving dark mode rain uses the rain2 prefab from then on.
         rainDrop = rain2;
@@ -30,10 +28,8 @@ public class CloudRainShit : MonoBehaviour {
 
     void darkOn()
     {
-        bool off = true;
-
-        GetComponent<SpriteRenderer>().enabled = !off;
-        allowedToRain = !off;
+        GetComponent<SpriteRenderer>().enabled = false;
+        allowedToRain = false;
     }
 	
     void Awake()
@@ -43,7 +39,7 @@ public class CloudRainShit : MonoBehaviour {
     void Rain()
     {
         // Random.Range with ints excludes the max, so offsets are -9..8 whole units.
-        GameObject g = Instantiate(rainDrop, transform.position + new Vector3(Random.Range(-9, 9), 0), rainDrop.transform.rotation) as GameObject;
+        GameObject g = Instantiate(rainDrop, transform.position + new Vector3(Random.Range(-9, 9), 0), rainDrop.transform.rotation);
         g.GetComponent<Rigidbody2D>().velocity = new Vector2(1, -10);
         g.GetComponent<RainDrop>().lifeTime = Time.time + Random.Range(1.6f, 1.8f);
     }

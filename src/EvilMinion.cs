@@ -143,7 +143,6 @@ public class EvilMinion : MonoBehaviour {
 
 //-------------STEEREEEESNNNGHASSTSng'P
             Vector2 pos = (midpoint - transform.position) * 0.9f;
-            float hypo = pos.magnitude;
 
             // Spring toward the midpoint, scaled by mass so it acts as an acceleration.
             r.AddForce(pos * r.mass);

@@ -7,10 +7,6 @@ public class GloriousWind : MonoBehaviour {
 
     public static GloriousWind gw;
 
-    public GloriousWind()
-    {
-    }
-
 	// Use this for initialization
 	void Awake () {
 	    gw = this;

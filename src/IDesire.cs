@@ -81,7 +81,7 @@ public class IDesire : MonoBehaviour {
 
         if (giveGift)
         {
-            GameObject g = Instantiate(gift, RudeBear.Bear.transform.position, gift.transform.rotation) as GameObject;
+            Instantiate(gift, RudeBear.Bear.transform.position, gift.transform.rotation);
         }
     }
 
@@ -112,7 +112,7 @@ public class IDesire : MonoBehaviour {
         if (RudeBear.Bear.controlMode == 2 && RudeBear.Bear.berriesCollected - RudeBear.Bear.berriesGiven > 0)
         {
             // berriesGiven indexes the slot, so it must stay below desireBerries.Length.
-            berry[RudeBear.Bear.berriesGiven] = Instantiate(berriesForEveryone, RudeBear.Bear.basket.transform.TransformPoint(0, 2.5f, 0), Quaternion.identity) as GameObject;
+            berry[RudeBear.Bear.berriesGiven] = Instantiate(berriesForEveryone, RudeBear.Bear.basket.transform.TransformPoint(0, 2.5f, 0), Quaternion.identity);
             berry[RudeBear.Bear.berriesGiven].GetComponent<Rigidbody2D>().velocity = new Vector2(0, 60);
            
             RudeBear.Bear.berriesGiven ++;

@@ -51,7 +51,7 @@ public class Plant : MonoBehaviour {
                         myBerry.enabled = false;
                         // The spawned berry starts at a fixed offset in this plant's local space,
                         // so it appears where the drawn berry was.
-                        currentBerry = Instantiate(RudeBear.Bear.controlMode == 5 ? darkBerry : berryToSpawn, transform.TransformPoint(-0.77f, 4.03f, 0), transform.rotation) as GameObject;
+                        currentBerry = Instantiate(RudeBear.Bear.controlMode == 5 ? darkBerry : berryToSpawn, transform.TransformPoint(-0.77f, 4.03f, 0), transform.rotation);
                         Debug.Log(currentBerry.GetComponent<AutoSort>());
                         RudeBear.Bear.picking = true;
                         // Mode 0 eats the berry and mode 2 throws it into the basket; any other
@@ -105,7 +105,7 @@ public class Plant : MonoBehaviour {
                 // The basket position is read again every step so the arc still lands in the
                 // basket if it moves.
                 endpos = RudeBear.Bear.basket.transform.TransformPoint(new Vector3(0.5f, 2, 0));
-                Vector2 temp = (Vector2)startpos + (((Vector2)endpos - (Vector2)startpos) * ((float)startTime/heightMax));
+                Vector2 temp = (Vector2)startpos + (((Vector2)endpos - (Vector2)startpos) * (startTime / heightMax));
                 currentBerry.transform.position = new Vector3(temp.x, temp.y + height,0);
                 if (startTime >= heightMax)
                 {

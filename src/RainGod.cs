@@ -77,7 +77,7 @@ public class RainGod : MonoBehaviour {
     void ThrowBolt()
     {
         boltTime = Time.time;
-        thunder = Instantiate(thunderBolt, transform.position, thunderBolt.transform.rotation) as GameObject;
+        thunder = Instantiate(thunderBolt, transform.position, thunderBolt.transform.rotation);
         thunder.GetComponent<Rigidbody2D>().drag = 0;
         thunder.GetComponent<Collider2D>().enabled = false;
         // The aim point is 1.5 units left of the bear.

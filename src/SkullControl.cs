@@ -29,7 +29,7 @@ public class SkullControl : MonoBehaviour {
 	void FixedUpdate () {
         float h = InputMan.player.GetAxisRaw("Horizontal");
         float v = InputMan.player.GetAxisRaw("Vertical");
-		Vector2 newDirection = new Vector3(h, v);
+		Vector2 newDirection = new Vector2(h, v);
 		// Below 0.1 the stick counts as released, so the skull keeps flying the last way it was
 		// pushed.
 		if (newDirection.magnitude > 0.1f)

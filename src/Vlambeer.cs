@@ -14,14 +14,12 @@ public class Vlambeer : MonoBehaviour {
 	{
 		//screen shake
 		Vector2 shake = ((Vector2)(position - Camera.main.transform.position)).normalized;
-		float distance = (position - Camera.main.transform.position).magnitude;
         // Both angles are wrapped to -180..180 before adding, and the tilt is kept within ±6
         // degrees, leaning away from the shake source.
         float tiltAmt = Mathf.Clamp((Camera.main.transform.rotation.eulerAngles.z + 180) % 360 - 180 + ((shake.x > 0 ? 1 : -1) * magnitude * 3 + 180) % 360 - 180, -6, 6);
         //lean back thing
         Camera.main.transform.rotation = Quaternion.Euler(new Vector3(0, 0, tiltAmt));
         Vector3 prev = Camera.main.transform.position;
-        Vector3 targ = RudeBear.Bear.transform.position;
         // Pushes the camera away from the shake source by the given magnitude.
         Vector3 newPos = prev - (Vector3)shake * (magnitude);
         Camera.main.transform.position = newPos;
