@@ -7,7 +7,7 @@ public class Camerapan : MonoBehaviour
     public Animator anim;
     int won;
     bool intro;
-    Vector3 ugh;
+    Vector3 depthOffset;
     Camera cam;
     Rigidbody2D r;
 
@@ -22,7 +22,7 @@ public class Camerapan : MonoBehaviour
         won = 0;
         bear = RudeBear.Bear.transform;
         br = bear.GetComponent<Rigidbody2D>();
-        ugh = new Vector3(0, 0, -10);
+        depthOffset = new Vector3(0, 0, -10);
         r = GetComponent<Rigidbody2D>();
         transform.position = new Vector3(bear.position.x, bear.position.y + 2, transform.position.z);
         cam = GetComponent<Camera>();
@@ -57,7 +57,7 @@ public class Camerapan : MonoBehaviour
         }
         // Each step closes 22% of the gap to a point that leads by velocity/4.5, with z held at
         // -10. A bear at x 10 moving at 9 gives a target of 12, so a camera at 0 moves 2.64.
-        transform.position += (tsp + (vel / 4.5f) + ugh - transform.position) * 0.22f;
+        transform.position += (tsp + (vel / 4.5f) + depthOffset - transform.position) * 0.22f;
         float z = br.velocity.x / 30;
         // Wraps the tilt error into -180..180 so torque turns the short way. The target tilt is
         // velocity.x/30, e.g. 0.5 degrees at speed 15.

@@ -81,45 +81,45 @@ public class RainDrop : MonoBehaviour {
         {
             // Atan2 gives the travel direction in degrees; adding 90 turns the sprite so it points
             // along its velocity.
-            float yee = (180 / Mathf.PI) * Mathf.Atan2(r.velocity.y, r.velocity.x) + 90f;
-            yee %= 360;
+            float targetAngle = Mathf.Rad2Deg * Mathf.Atan2(r.velocity.y, r.velocity.x) + 90f;
+            targetAngle %= 360;
             // When the gap is over 180 degrees the target is moved by a full turn so the drop
             // spins the short way round.
-            float a = Mathf.Abs(yee - transform.rotation.eulerAngles.z % 360);
+            float a = Mathf.Abs(targetAngle - transform.rotation.eulerAngles.z % 360);
             if (a > 180)
             {
-                if (yee > 180)
+                if (targetAngle > 180)
                 {
-                    yee -= 360;
+                    targetAngle -= 360;
                 }
                 else
                 {
-                    yee += 360;
+                    targetAngle += 360;
                 }
 
             }
             // Dividing by the step time makes the spin close 95% of the angle gap in one physics
             // step.
-            r.angularVelocity = 0.95f * (yee - transform.rotation.eulerAngles.z % 360) / Time.fixedDeltaTime;
+            r.angularVelocity = 0.95f * (targetAngle - transform.rotation.eulerAngles.z % 360) / Time.fixedDeltaTime;
         }
         else {
             allowedToBounce = true;
-            float yee = (180 / Mathf.PI) * Mathf.Atan2(r.velocity.y, r.velocity.x) + 90;
-            yee %= 360;
-            float a = Mathf.Abs(yee - transform.rotation.eulerAngles.z % 360);
+            float targetAngle = Mathf.Rad2Deg * Mathf.Atan2(r.velocity.y, r.velocity.x) + 90;
+            targetAngle %= 360;
+            float a = Mathf.Abs(targetAngle - transform.rotation.eulerAngles.z % 360);
             if (a > 180)
             {
-                if (yee > 180)
+                if (targetAngle > 180)
                 {
-                    yee -= 360;
+                    targetAngle -= 360;
                 }
                 else
                 {
-                    yee += 360;
+                    targetAngle += 360;
                 }
 
             }
-            r.angularVelocity = 0.95f * (yee - transform.rotation.eulerAngles.z % 360) / Time.fixedDeltaTime;
+            r.angularVelocity = 0.95f * (targetAngle - transform.rotation.eulerAngles.z % 360) / Time.fixedDeltaTime;
             if (dying)
             {
                 // Taking 8 of 255 from alpha each step fades the drop out in about 31 steps.

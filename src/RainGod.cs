@@ -46,8 +46,8 @@ public class RainGod : MonoBehaviour {
         GloriousWind.gw.GetComponent<BoxCollider2D>().enabled = false;
         dieTime = Time.time;
         r.gravityScale = 12;
-        // 32767 is the highest sorting order, so the falling boss draws above everything.
-        thor.sortingOrder = 32767;
+        // The highest sorting order, so the falling boss draws above everything.
+        thor.sortingOrder = short.MaxValue;
     }
 
     void Awake()
