@@ -3,7 +3,7 @@ using UnityStandardAssets.ImageEffects;
 using Xunit;
 
 /// <summary>
-/// The rules, branches and edges that the jobs rest on.
+/// The rules, branches and edges that the play tests rest on.
 /// </summary>
 public class RuleTests : World
 {

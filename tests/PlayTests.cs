@@ -4,9 +4,9 @@ using UnityStandardAssets.ImageEffects;
 using Xunit;
 
 /// <summary>
-/// One test for each job of the game, through its own classes as a scene joins them.
+/// One test for each thing the game does, through its own classes as a scene joins them.
 /// </summary>
-public class JobTests : World
+public class PlayTests : World
 {
     [Fact]
     public void Title_shrinks_the_curve_fades_and_activates_level_1()
